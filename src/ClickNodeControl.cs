@@ -59,16 +59,22 @@ public class ClickNodeControl : MonoBehaviour
                                 if (Allowed(start_node, end_node))
 									PathFind.FindPath(start_node, end_node);
 								else
+								{
                                     UpgradeDialog.upgradeOn = true;
+									// A refused end is not kept, so closing the menu cannot route to it.
+									end_node = -1;
+								}
 							}
 						}else
 						{
 							int temp = int.Parse(hit.collider.gameObject.name);
 							if(temp != start_node)
 							{
-								end_node = temp;
-								if(Allowed(start_node, end_node))
+								if(Allowed(start_node, temp))
+								{
+									end_node = temp;
 									PathFind.FindPath(start_node, end_node);
+								}
 								else
 									UpgradeDialog.upgradeOn = true;
 							}

@@ -45,7 +45,7 @@ public class DrawGraph : MonoBehaviour
 			ShowNode(node_num);
 			
 			// show path
-			ShowPath(node_num, PathFind.Predecessors[node_num]);
+			ShowPath(node_num, PathFind.thePoints[node_num]);
 			
 			temp = node_num;
 			node_num = PathFind.thePoints[node_num];
