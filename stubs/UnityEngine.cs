@@ -222,11 +222,14 @@ namespace UnityEngine
 			hit = new RaycastHit();
 			float nearest = 10;
 			foreach (GameObject go in GameObject.all)
-				if (go.active && go.collider && Vector2.Distance(go.transform.position, ray.origin) < nearest)
+			{
+				float distance = Vector2.Distance(go.transform.position, ray.origin);
+				if (go.active && go.collider && distance < nearest)
 				{
-					nearest = Vector2.Distance(go.transform.position, ray.origin);
+					nearest = distance;
 					hit.collider = go.collider;
 				}
+			}
 			return hit.collider;
 		}
 	}
