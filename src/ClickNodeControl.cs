@@ -89,8 +89,9 @@ public class ClickNodeControl : MonoBehaviour
 	{
 		Vector2 tempMouse = (Vector2)Input.mousePosition;
 		// Input.mousePosition has its origin at the bottom left and GUI Rects at the top left, so
-		// y is flipped. x and y are still in screen pixels, not the virtual GUI space.
-		tempMouse.y = Screen.height - Input.mousePosition.y;
+		// y is flipped; both are scaled from screen pixels to the virtual GUI space.
+		tempMouse.x = Input.mousePosition.x * Conf.X / Screen.width;
+		tempMouse.y = (Screen.height - Input.mousePosition.y) * Conf.Y / Screen.height;
 		
 		bool click = false;
 		

@@ -92,16 +92,16 @@ public class Game_GUI : MonoBehaviour
 	
 	public void DrawMenu()
 	{
-		// Replaces the screen-scaling matrix with a fixed 1.1 scale, so the menu does not follow
-		// the screen size.
+		// Draws the menu 1.1 times larger, still scaled to the real screen like the rest.
 		GUI.matrix = Matrix4x4.TRS (new Vector3 (0, 0, 0), Quaternion.identity, 
-                            new Vector3(1.1f, 1.1f, 1));
+                            new Vector3(1.1f * Screen.width / Conf.X, 1.1f * Screen.height / Conf.Y, 1));
 		
 		GUI.BeginGroup(menu_size2, menu_image);
 		
-		if(GUI.Toggle(routeBtnRect, routeOn, string.Empty, "radio"))
+		// A toggle returns its value unchanged until it is clicked.
+		if(routeOn != GUI.Toggle(routeBtnRect, routeOn, string.Empty, "radio"))
 			RouteMode();
-		if(GUI.Toggle(viewBtnRect, !routeOn, string.Empty, "radio"))
+		if(routeOn == GUI.Toggle(viewBtnRect, !routeOn, string.Empty, "radio"))
 			ViewMode();
 		// The slider is cast to int, so transfer_time holds whole minutes from 0 to 10.
 		PathFind.transfer_time = (int)GUI.HorizontalSlider(sliderRect, PathFind.transfer_time, 0f, 10f);

@@ -24,7 +24,7 @@ public class PathFind : MonoBehaviour {
 		
 		if (path_file != null) {
 			string data = path_file.text;
-			string[] arrayString = data.Split("\n"[0]);
+			string[] arrayString = data.TrimEnd().Split("\n"[0]);
 			num_nodes = arrayString.Length;
 			
 			paths = new int[num_nodes,num_nodes];

@@ -124,9 +124,10 @@ public class JobTests
 	[Fact]
 	public void FutureMapAndBack()
 	{
-		string[] s = Run("press I Know, press btn, press Future Map, press btn");
+		string[] s = Run("press I Know, press btn, press Future Map, press btn, press radio");
 		Assert.StartsWith("480 320 size 320\nmap future, gray off", s[3]);
-		Assert.StartsWith("480 320 size 320\nmap current, gray on", s[4]);
+		Assert.StartsWith("480 320 size 320\nmap future, gray on", s[4]);
+		Assert.StartsWith("480 320 size 320\nmap current, gray on", s[5]);
 	}
 
 	[Fact]
