@@ -98,7 +98,7 @@ public class ClickNodeControl : MonoBehaviour
 		if(Game_GUI.infoRect.Contains(tempMouse))
 			click = true;
 		
-		if(Game_GUI.releashRect.Contains(tempMouse))
+		if(Game_GUI.refreshRect.Contains(tempMouse))
 			click = true;
 		
 		return click;

@@ -5,7 +5,7 @@ using UnityEngine;
 public class Data : MonoBehaviour
 {
 	// Platform.
-	// 0x00:(PC)standaloen windows
+	// 0x00:(PC)standalone windows
 	// 0x01:(mobile)iOS
 	// 0x02:(mobile)Android
 	[NonSerialized]
@@ -21,11 +21,11 @@ public class Data : MonoBehaviour
 	{
 		// Runs once at startup; Control_Cam reads runplatform every frame to pick touch or mouse
 		// input.
-		Plaftorm();	
+		Platform();	
 	}
 	
 	
-	void Plaftorm()
+	void Platform()
 	{
 		// iOS and Android both map to 1, so Control_Cam uses the same touch handling for both.
 		if(Application.platform == RuntimePlatform.IPhonePlayer)

@@ -14,7 +14,7 @@ public class Game_GUI : MonoBehaviour
 	[NonSerialized]
 	static public Rect		infoRect = new Rect(Conf.X - 115, 25, 90, 90);
 	[NonSerialized]
-	static public Rect		releashRect = new Rect(25, 25, 90, 80);
+	static public Rect		refreshRect = new Rect(25, 25, 90, 80);
 	
 	[NonSerialized]
 	static public int		show_time = 0;
@@ -77,8 +77,8 @@ public class Game_GUI : MonoBehaviour
 			}
 		
 		if(ClickNodeControl.start_node != -1 && Data.mode == 0)
-			if(GUI.Button(releashRect, string.Empty, "refleash"))
-				Refleash();
+			if(GUI.Button(refreshRect, string.Empty, "refleash"))
+				Refresh();
 		
 		if(ClickNodeControl.end_node != -1 && Data.mode == 0)
 			TimeWindow();
@@ -171,7 +171,7 @@ public class Game_GUI : MonoBehaviour
 		GUI.Label(timeRect, "Est. Time: " + show_time + "min", "time");
 	}
 	
-	public void Refleash()
+	public void Refresh()
 	{
 		// -1 resets every station button to the plain material.
 		DrawGraph.HideNode(-1);	

@@ -65,30 +65,30 @@ public class PathFind : MonoBehaviour {
 	static public int transfer_time = 5;
 	
 	static public void FindPath(int _start, int _end) {
-		int[] ss = null;
-		int[] ee = null;
+		int[] starts = null;
+		int[] ends = null;
 		
 		shortestDis = 9999;
 		
 		if (_start > Conf.transfer_base_int)
-			ss = Conf.transfer_nodes[_start - Conf.transfer_base_int - 1];
+			starts = Conf.transfer_nodes[_start - Conf.transfer_base_int - 1];
 		else {
-			ss = new int[1];
-			ss[0] = _start;
+			starts = new int[1];
+			starts[0] = _start;
 		}
 		
 		if (_end > Conf.transfer_base_int)
-			ee =  Conf.transfer_nodes[_end - Conf.transfer_base_int - 1];
+			ends =  Conf.transfer_nodes[_end - Conf.transfer_base_int - 1];
 		else {
-			ee = new int[1];
-			ee[0] = _end;
+			ends = new int[1];
+			ends[0] = _end;
 		}
 		
-		for(int i = 0; i < ss.Length; i ++) {
-			for(int j = 0; j < ee.Length; j ++) {
-				if (GetPath(ss[i], ee[j]) < shortestDis) {
-					theStart = ss[i];
-					theEnd = ee[j];
+		for(int i = 0; i < starts.Length; i ++) {
+			for(int j = 0; j < ends.Length; j ++) {
+				if (GetPath(starts[i], ends[j]) < shortestDis) {
+					theStart = starts[i];
+					theEnd = ends[j];
 					thePoints = Predecessors;
 					shortestDis = Distances[theEnd];
 				}
@@ -127,16 +127,16 @@ public class PathFind : MonoBehaviour {
 		return Distances[_end];
 	}
 	
-	static public int NearestNode(int[] _c, int[] _d) {
+	static public int NearestNode(int[] _unvisited, int[] _distances) {
 		int min_d = 1000;
 		int n = 0;
 		for(int i = 0; i < num_nodes; i ++) {
-			if (_c[i] != -1 && _d[i] != -1) {
+			if (_unvisited[i] != -1 && _distances[i] != -1) {
 				int cost;
-				if (_d[i] == 0)
+				if (_distances[i] == 0)
 					cost = transfer_time;
 				else
-					cost = _d[i];
+					cost = _distances[i];
 				if (cost < min_d) {
 					min_d = cost;
 					n = i;

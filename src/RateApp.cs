@@ -14,7 +14,7 @@ public class RateApp : MonoBehaviour
 	public Renderer gray;
 	
 	public float	timer = 0;
-	private float	intervel = 120;
+	private float	interval = 120;
 	
 	public GUISkin	interface_skin = null;
 	[NonSerialized]
@@ -40,7 +40,7 @@ public class RateApp : MonoBehaviour
 		{
 			// Checks once a second; after more than 120 s it shows the prompt, but not over the
 			// menu or help.
-			if( timer > intervel)
+			if( timer > interval)
 				if(!Game_GUI.menu_on && !Game_GUI.helpOn)
 				{
 					gray.enabled = true;
