@@ -24,13 +24,13 @@ public class ClickNodeControl : MonoBehaviour
         if (Game_GUI.menu_on || Game_GUI.helpOn || RateApp.rateScreenOn || UpgradeDialog.upgradeOn) return;
 
 		if (Input.GetKeyDown(KeyCode.Mouse0))
-			mouse_start = (Vector2)Input.mousePosition;
+			mouse_start = Input.mousePosition;
 		if (Input.GetKeyUp(KeyCode.Mouse0))
 		{
 			if(ClickOnGUIBtn()) return;
 			
 			// A press that moves 30 pixels or more counts as a pan, not a tap.
-			if(Vector2.Distance(mouse_start, (Vector2)Input.mousePosition) < mouse_area)
+			if(Vector2.Distance(mouse_start, Input.mousePosition) < mouse_area)
 			{
 				Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 				RaycastHit hit = new RaycastHit();
@@ -87,7 +87,7 @@ public class ClickNodeControl : MonoBehaviour
 	
 	public bool ClickOnGUIBtn()
 	{
-		Vector2 tempMouse = (Vector2)Input.mousePosition;
+		Vector2 tempMouse = Input.mousePosition;
 		// Input.mousePosition has its origin at the bottom left and GUI Rects at the top left, so
 		// y is flipped; both are scaled from screen pixels to the virtual GUI space.
 		tempMouse.x = Input.mousePosition.x * Conf.X / Screen.width;

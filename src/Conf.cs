@@ -9,12 +9,12 @@ public class Conf : MonoBehaviour
     static public bool IsFull;
 
 	// Display Setting
-	[NonSerialized]
-	static public float X = 480f * 2;
 	/// <summary>
 	/// X and Y form the virtual 960x640 canvas; every OnGUI scales GUI.matrix by Screen size
 	/// divided by these, so all Rects are in this space.
 	/// </summary>
+	[NonSerialized]
+	static public float X = 480f * 2;
 	[NonSerialized]
 	static public float Y = 320f * 2;
 	
@@ -35,12 +35,12 @@ public class Conf : MonoBehaviour
     static public Vector2 Default_Cam_Pos = new Vector2(480, 320);
 	
 	// Map Data
-	[NonSerialized]
-	static public int transfer_base_int = 1000;
 	/// <summary>
 	/// Transfer stations are named this value plus an index, e.g. 1003; Allowed and ShowNode test
 	/// against it.
 	/// </summary>
+	[NonSerialized]
+	static public int transfer_base_int = 1000;
 	[NonSerialized]
 	static public int[] station_range = new int[5] { 0, 31, 56, 72, 102 };
 	

@@ -19,10 +19,6 @@ public class Control_Cam : MonoBehaviour
 	[NonSerialized]
 	static public Vector2	cam_limit_y;
 	
-	public Control_Cam()
-	{
-	}
-	
 	void Start()
 	{
 		SetBorder();
@@ -113,8 +109,7 @@ public class Control_Cam : MonoBehaviour
 	
 	public void Zoom(float _value)
 	{
-		// The nested -= assigns twice, with the same result.
-		Camera.main.orthographicSize = Camera.main.orthographicSize -= _value;
+		Camera.main.orthographicSize -= _value;
 		AdjustmentZoom();
 		// Limits depend on the zoom, so they must be recomputed after every clamp.
 		SetBorder();

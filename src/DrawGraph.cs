@@ -23,7 +23,6 @@ public class DrawGraph : MonoBehaviour
 	
 	static public void PrintRoute (int _start, int _end)
 	{
-		string str = null;
 		int node_num;
 		
 		HideNode(-1);
@@ -32,7 +31,6 @@ public class DrawGraph : MonoBehaviour
 		// show ending node
 		
 		node_num = PathFind.thePoints[_end];
-		int temp = node_num;
 		ShowNode(_end);
 		// thePoints holds the previous node of each node on the path; the loop walks from the end
 		// back to _start. If _start is never reached it does not end.
@@ -47,16 +45,11 @@ public class DrawGraph : MonoBehaviour
 			// show path
 			ShowPath(node_num, PathFind.thePoints[node_num]);
 			
-			temp = node_num;
 			node_num = PathFind.thePoints[node_num];
 		}
 
 		// show starting node
 		ShowNode(_start);
-		
-		
-		// Empties the list and puts an id on each button, since str is never read.
-		str = str + "--" + _start;
 		
 		
 		Game_GUI.show_time = PathFind.shortestDis;

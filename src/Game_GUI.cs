@@ -50,9 +50,8 @@ public class Game_GUI : MonoBehaviour
     {
 		// Scales the virtual Conf.X by Conf.Y canvas to the real screen; every Rect below is in
 		// virtual units.
-		GUI.matrix = Matrix4x4.TRS (new Vector3 (0, 0, 0), Quaternion.identity,
-                                    new Vector3((((float)Screen.width )/ Conf.X), 
-                                                (((float)Screen.height ) / Conf.Y), 1));
+		GUI.matrix = Matrix4x4.TRS (Vector3.zero, Quaternion.identity,
+                                    new Vector3(Screen.width / Conf.X, Screen.height / Conf.Y, 1));
 		
 		GUI.skin = interface_skin;
 		
@@ -93,7 +92,7 @@ public class Game_GUI : MonoBehaviour
 	public void DrawMenu()
 	{
 		// Draws the menu 1.1 times larger, still scaled to the real screen like the rest.
-		GUI.matrix = Matrix4x4.TRS (new Vector3 (0, 0, 0), Quaternion.identity, 
+		GUI.matrix = Matrix4x4.TRS (Vector3.zero, Quaternion.identity, 
                             new Vector3(1.1f * Screen.width / Conf.X, 1.1f * Screen.height / Conf.Y, 1));
 		
 		GUI.BeginGroup(menu_size2, menu_image);
@@ -189,24 +188,20 @@ public class Game_GUI : MonoBehaviour
 		routeOn = true;
 		Data.mode = 0;
 		
-		float x = Conf.Default_Cam_Pos.x;
 		// Puts Buttons and Paths back at Default_Cam_Pos, undoing the 10000 offset that ViewMode
 		// and FutureMap apply.
-		GameObject.Find("Buttons").transform.position = new Vector3(x,
+		GameObject.Find("Buttons").transform.position = new Vector3(Conf.Default_Cam_Pos.x,
 					GameObject.Find("Buttons").transform.position.y,
 					GameObject.Find("Buttons").transform.position.z);
-		float y = Conf.Default_Cam_Pos.y;
 		GameObject.Find("Buttons").transform.position = new Vector3(
-					GameObject.Find("Buttons").transform.position.x, y,
+					GameObject.Find("Buttons").transform.position.x, Conf.Default_Cam_Pos.y,
 					GameObject.Find("Buttons").transform.position.z);
 		
-		float x2 = Conf.Default_Cam_Pos.x;
-		GameObject.Find("Paths").transform.position = new Vector3(x2,
+		GameObject.Find("Paths").transform.position = new Vector3(Conf.Default_Cam_Pos.x,
 					GameObject.Find("Paths").transform.position.y,
 					GameObject.Find("Paths").transform.position.z);
-		float y2 = Conf.Default_Cam_Pos.y;
 		GameObject.Find("Paths").transform.position = new Vector3(
-					GameObject.Find("Paths").transform.position.x, y2,
+					GameObject.Find("Paths").transform.position.x, Conf.Default_Cam_Pos.y,
 					GameObject.Find("Paths").transform.position.z);
 		
 		curMap.SetActiveRecursively(true);  
@@ -220,13 +215,11 @@ public class Game_GUI : MonoBehaviour
 		
 		// Moves the buttons 10000 units to the side, off camera, so they cannot be hit. Each call
 		// adds 10000 again, so repeated calls stack up; only RouteMode sets an absolute position.
-		float x = GameObject.Find("Buttons").transform.position.x + 10000;
-		GameObject.Find("Buttons").transform.position = new Vector3(x,
+		GameObject.Find("Buttons").transform.position = new Vector3(GameObject.Find("Buttons").transform.position.x + 10000,
 					GameObject.Find("Buttons").transform.position.y,
 					GameObject.Find("Buttons").transform.position.z);
 		
-		float x2 = GameObject.Find("Paths").transform.position.x + 10000;
-		GameObject.Find("Paths").transform.position = new Vector3(x2,
+		GameObject.Find("Paths").transform.position = new Vector3(GameObject.Find("Paths").transform.position.x + 10000,
 					GameObject.Find("Paths").transform.position.y,
 					GameObject.Find("Paths").transform.position.z);
 		
@@ -241,13 +234,11 @@ public class Game_GUI : MonoBehaviour
 		
 		// Same off-camera shift as ViewMode, so the station buttons cannot be tapped on the future
 		// map.
-		float x = GameObject.Find("Buttons").transform.position.x + 10000;
-		GameObject.Find("Buttons").transform.position = new Vector3(x,
+		GameObject.Find("Buttons").transform.position = new Vector3(GameObject.Find("Buttons").transform.position.x + 10000,
 					GameObject.Find("Buttons").transform.position.y,
 					GameObject.Find("Buttons").transform.position.z);
 		
-		float x2 = GameObject.Find("Paths").transform.position.x + 10000;
-		GameObject.Find("Paths").transform.position = new Vector3(x2,
+		GameObject.Find("Paths").transform.position = new Vector3(GameObject.Find("Paths").transform.position.x + 10000,
 					GameObject.Find("Paths").transform.position.y,
 					GameObject.Find("Paths").transform.position.z);
 		

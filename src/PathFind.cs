@@ -24,7 +24,7 @@ public class PathFind : MonoBehaviour {
 		
 		if (path_file != null) {
 			string data = path_file.text;
-			string[] arrayString = data.TrimEnd().Split("\n"[0]);
+			string[] arrayString = data.TrimEnd().Split('\n');
 			num_nodes = arrayString.Length;
 			
 			paths = new int[num_nodes,num_nodes];
@@ -32,7 +32,7 @@ public class PathFind : MonoBehaviour {
 			drawNodes = new int[num_nodes];
 			
 			for(i = 0; i < num_nodes; i ++) {
-				string[] lineArray = arrayString[i].Split("\t"[0]);
+				string[] lineArray = arrayString[i].Split('\t');
 				for(j = 0; j < num_nodes; j++) 
 					defaultPaths[i,j] = int.Parse(lineArray[j]);
 				drawNodes[i] = i;

@@ -74,9 +74,8 @@ public class RateApp : MonoBehaviour
 
 	void OnGUI()
     {
-		GUI.matrix = Matrix4x4.TRS (new Vector3 (0, 0, 0), Quaternion.identity,
-                                    new Vector3((((float)Screen.width )/ Conf.X), 
-                                                (((float)Screen.height ) / Conf.Y), 1));
+		GUI.matrix = Matrix4x4.TRS (Vector3.zero, Quaternion.identity,
+                                    new Vector3(Screen.width / Conf.X, Screen.height / Conf.Y, 1));
 		
 		GUI.skin = interface_skin;
 		
